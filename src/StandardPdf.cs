@@ -175,9 +175,8 @@ namespace PdfStandardDocument
                     equipmentHeadline = Translation.PdfEquipmentMultiHeadline;
                 }
 
-                // The same field name is assigned once per article, so how repeated assignments
-                // combine is up to the converter.
-                _ecrion.AssignText("EquipmentHeadline", equipmentHeadline);
+                // Added to the article itself: a sheet field would keep only the last article's.
+                AssignCustomAttribute(article, "EquipmentHeadline", equipmentHeadline);
             }
 
             AssignManufacturerInfo(manuInfos, lcid);

@@ -1,0 +1,107 @@
+// The library's caller in short: makes a SQLite luminaire database from the shipped schema,
+// builds a few articles in code and writes their data sheet.
+namespace Example
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Drawing.Imaging;
+    using System.IO;
+    using Dial.Data.OleDatabases;
+    using Mono.Data.Sqlite;
+    using PdfStandardDocument;
+    using PdfStandardDocument.Structure;
+
+    internal static class Program
+    {
+        private const int English = 2057;
+
+        private static void Main()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "PdfStandardDocumentExample");
+            Directory.CreateDirectory(folder);
+
+            using (SqliteConnection connection = new SqliteConnection("Data Source=:memory:"))
+            {
+                connection.Open();
+                DBA dba = new DBA(connection);
+                dba.Query(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Schema.sql")));
+                dba.Query("INSERT INTO ManufacturerInfo VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", 0, "Lumen & Partner Lighting Ltd",
+                          "1 Lamplighter Lane\nBrightwood BW1 2LX", "sales@lumen-partner.example", "www.lumen-partner.example",
+                          Picture(360, 120, Color.DarkOrange));
+                dba.Query("INSERT INTO DatabaseVersion VALUES ('2026.12')");
+                foreach (int lamp in new[] { 11, 12, 13, 14 })
+                {
+                    dba.Query("INSERT INTO ArticleLampSearch VALUES (1, @p0, 1)", lamp);
+                }
+
+                StandardPdf pdf = new StandardPdf { Translation = Texts() };
+                string articlePdf = Path.Combine(folder, "articles.pdf");
+                pdf.CreatePdf(Articles(), English, dba, articlePdf, ManuInfoFallback.NeutralLanguage);
+                Console.WriteLine(articlePdf);
+            }
+        }
+
+        private static Translation Texts()
+        {
+            return new Translation
+            {
+                NoticeCreatedByDial = "Created from the luminaire database, version ",
+                NoticeDescription = "The description has been shortened.",
+                NoticeDesignSpecification = "Subject to changes in design and specification.",
+                NoticeEquipment = "More lamps are available as standard equipment.",
+                NoticeLdcPart = "The light distribution shows one part of the luminaire.",
+                PdfEquipmentSingleHeadline = "Equipment",
+                PdfEquipmentMultiHeadline = "Equipments"
+            };
+        }
+
+        private static List<Article> Articles()
+        {
+            Article downlight = Article(1, "Downlight DL 200 LED", "Recessed downlight with a white aluminium reflector.\r\n"
+                                        + "Opal diffuser for glare-free light.", 0.2, 0.2, 0.12, 1);
+            downlight.Picture = new Picture { BinaryContent = Picture(400, 300, Color.SteelBlue) };
+            GeometryCombi combi = new GeometryCombi();
+            combi.Geometries.Add(Named(new Equipment(), "LED module 3000 K, 2000 lm"));
+            combi.Geometries.Add(Named(new Equipment(), "LED module 4000 K, 2100 lm"));
+            downlight.GeometryCombis.Add(combi);
+
+            Article batten = Article(2, "Batten luminaire BL 1500 with a diffuser of opal polycarbonate for rooms with high ceilings and corridors",
+                                     string.Join(" ", new string[60]).Replace(" ", "Impact resistant housing of polycarbonate. "),
+                                     1.5, 0.08, 0.1, 4);
+            batten.Picture = new Picture { BinaryContent = Picture(200, 120, Color.SeaGreen) };
+            return new List<Article> { downlight, batten };
+        }
+
+        private static Article Article(int id, string name, string description, double x, double y, double z, int mountingType)
+        {
+            Article article = new Article { ID = id, MountingNode = new MountingNode { DialuxMountingType = mountingType } };
+            article.SetName(English, name);
+            article.SetDescription(English, description);
+            article.Geometries.Add(new Geometry { SizeX = x, SizeY = y, SizeZ = z });
+            return article;
+        }
+
+        private static T Named<T>(T item, string name) where T : DatabaseObject
+        {
+            item.SetName(English, name);
+            return item;
+        }
+
+        /// <summary>
+        /// A PNG picture of the given size: an ellipse of the colour on white.
+        /// </summary>
+        private static byte[] Picture(int width, int height, Color color)
+        {
+            using (Bitmap bitmap = new Bitmap(width, height))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                graphics.Clear(Color.White);
+                graphics.FillEllipse(new SolidBrush(color), width / 8, height / 8, width * 3 / 4, height * 3 / 4);
+                bitmap.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Dial.Data.OleDatabases
+{
+    using System.Collections.Generic;
+
+    public class GeometryCombi
+    {
+        public List<Geometry> Geometries { get; } = new List<Geometry>();
+
+        public List<GeometryCombi> GeometryCombis { get; } = new List<GeometryCombi>();
+
+        public List<GeometryOptional> GeometryOptionals { get; } = new List<GeometryOptional>();
+
+        public List<GeometryCombiOptional> GeometryCombiOptionals { get; } = new List<GeometryCombiOptional>();
+    }
+
+    public class GeometryOptional
+    {
+        public List<Geometry> Geometries { get; } = new List<Geometry>();
+    }
+
+    public class GeometryCombiOptional
+    {
+        public List<GeometryCombi> GeometryCombis { get; } = new List<GeometryCombi>();
+    }
+}

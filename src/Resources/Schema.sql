@@ -1,0 +1,4 @@
+-- The tables of the luminaire database that the data sheets read.
+CREATE TABLE ManufacturerInfo (LangID INTEGER NOT NULL, Name TEXT, Adress TEXT, Mail TEXT, Url TEXT, Logo BLOB);
+CREATE TABLE ArticleLampSearch (ArticleID INTEGER NOT NULL, LampID INTEGER NOT NULL, StandardEquipment INTEGER NOT NULL);
+CREATE TABLE DatabaseVersion (Version TEXT NOT NULL);
