@@ -1,5 +1,5 @@
 // The library's caller in short: makes a SQLite luminaire database from the shipped schema,
-// builds a few articles in code and writes their data sheet.
+// builds a few articles and lamps in code and writes their data sheets.
 namespace Example
 {
     using System;
@@ -8,6 +8,7 @@ namespace Example
     using System.Drawing.Imaging;
     using System.IO;
     using Dial.Data.OleDatabases;
+    using Dial.Dialux.LuminaireData.LuminaireDataTools.Xml;
     using Mono.Data.Sqlite;
     using PdfStandardDocument;
     using PdfStandardDocument.Structure;
@@ -39,6 +40,10 @@ namespace Example
                 string articlePdf = Path.Combine(folder, "articles.pdf");
                 pdf.CreatePdf(Articles(), English, dba, articlePdf, ManuInfoFallback.NeutralLanguage);
                 Console.WriteLine(articlePdf);
+
+                string lampPdf = Path.Combine(folder, "lamps.pdf");
+                pdf.CreateLampPdf(Lamps(), English, dba, lampPdf, ManuInfoFallback.NeutralLanguage);
+                Console.WriteLine(lampPdf);
             }
         }
 
@@ -52,7 +57,25 @@ namespace Example
                 NoticeEquipment = "More lamps are available as standard equipment.",
                 NoticeLdcPart = "The light distribution shows one part of the luminaire.",
                 PdfEquipmentSingleHeadline = "Equipment",
-                PdfEquipmentMultiHeadline = "Equipments"
+                PdfEquipmentMultiHeadline = "Equipments",
+                BallastNone = "none",
+                BallastElectronic = "electronic",
+                BallastMagnetic = "magnetic",
+                BallastElectronicOrMagnetic = "electronic or magnetic",
+                PdfTextDimensionsLWH = "Length x width x height (mm)",
+                PdfTextDimensionsDH = "Diameter x height (mm)",
+                PdfTextColorRenderingIndex = "Colour rendering index",
+                PdfTextColorTemperature = "Colour temperature (K)",
+                PdfTextEfficacy = "Efficacy (lm/W)",
+                PdfTextFlux = "Luminous flux (lm)",
+                PdfTextIntegratedBallast = "Integrated ballast",
+                PdfTextLampColor = "Lamp colour",
+                PdfTextLampType = "Lamp type",
+                PdfTextPower = "Power (W)",
+                PdfTextSocket = "Socket",
+                PdfTextVoltage = "Voltage (V)",
+                PdfTextRequiredBallast = "Required ballast",
+                PdfTextHalfSpreadDivergence = "Half spread divergence (degrees)"
             };
         }
 
@@ -71,6 +94,30 @@ namespace Example
                                      1.5, 0.08, 0.1, 4);
             batten.Picture = new Picture { BinaryContent = Picture(200, 120, Color.SeaGreen) };
             return new List<Article> { downlight, batten };
+        }
+
+        private static List<LampGeometry> Lamps()
+        {
+            LampGeometry tube = Named(new LampGeometry(), "LED tube T8 1200 mm");
+            tube.SetDescription(English, "Replaces fluorescent T8 tubes on magnetic ballasts.");
+            tube.Picture = new Picture { BinaryContent = Picture(300, 60, Color.LightGray) };
+            tube.LampData = new LampData
+            {
+                Shape = (int)LampData.ShapeType.LWH, Length = 1.2, Width = 0.026, Height = 0.03,
+                ColorRenderingIndex = 80, ColorTemperature = 4000, Efficacy = 150, Flux = 2400, LampColor = "neutral white",
+                LampType = "LED tube", Power = 16, Socket = "G13", Voltage = 230, RequiredBallast = LampData.BallastType.Magnetic,
+                HalfSpreadDivergence = 60
+            };
+
+            LampGeometry bulb = Named(new LampGeometry(), "LED bulb A60 E27");
+            bulb.SetDescription(English, "Frosted bulb with an integrated driver.");
+            bulb.LampData = new LampData
+            {
+                Shape = (int)LampData.ShapeType.DH, Length = 0.06, Height = 0.108,
+                ColorRenderingIndex = 90, ColorTemperature = 2700, Efficacy = 120, Flux = 1055, IntegratedBallast = LampData.BallastType.Electronic,
+                LampColor = "warm white", LampType = "LED bulb", Power = 8.8, Socket = "E27", Voltage = 230, HalfSpreadDivergence = 150
+            };
+            return new List<LampGeometry> { tube, bulb };
         }
 
         private static Article Article(int id, string name, string description, double x, double y, double z, int mountingType)

@@ -267,14 +267,15 @@ namespace PdfStandardDocument
                 // method twice is scaled by a million.
                 ConvertLampDimensions(lamp);
 
-                // Shapes other than LWH and DH leave the dimensions caption unassigned.
+                // Shapes other than LWH and DH leave the dimensions caption unassigned. The caption
+                // is added to the lamp itself: a sheet field would keep only the last lamp's.
                 if (lamp.LampData.Shape == (int)LampData.ShapeType.LWH)
                 {
-                    _ecrion.AssignText("PdfTextDimensions", Translation.PdfTextDimensionsLWH);
+                    AssignCustomLampAttribute(lamp, "PdfTextDimensions", Translation.PdfTextDimensionsLWH);
                 }
                 else if (lamp.LampData.Shape == (int)LampData.ShapeType.DH)
                 {
-                    _ecrion.AssignText("PdfTextDimensions", Translation.PdfTextDimensionsDH);
+                    AssignCustomLampAttribute(lamp, "PdfTextDimensions", Translation.PdfTextDimensionsDH);
                 }
 
                 AssignCustomLampAttribute(lamp, "NoticeDescription",

@@ -6,6 +6,7 @@ namespace EcrionReporter
     using System.Linq;
     using System.Xml.Linq;
     using Dial.Data.OleDatabases;
+    using Dial.Dialux.LuminaireData.LuminaireDataTools.Xml;
     using Engine;
     using Structure;
 
@@ -52,9 +53,16 @@ namespace EcrionReporter
             _data.Add(new XElement(field, articles.Select(article => ArticleElement(article, lcid))));
         }
 
+        /// <summary>
+        /// Writes each lamp with its LampData values under their property names; the dimensions
+        /// are in millimetres by then.
+        /// </summary>
         public void AssignLampList(string field, List<LampGeometry> lamps, int lcid)
         {
-            throw new NotImplementedException();
+            _data.Add(new XElement(field, lamps.Select(lamp => new XElement(
+                "Lamp",
+                CommonElements(lamp, lcid),
+                typeof(LampData).GetProperties().Select(value => new XElement(value.Name, value.GetValue(lamp.LampData)))))));
         }
 
         public void Render()
