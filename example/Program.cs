@@ -36,6 +36,17 @@ namespace Example
                     dba.Query("INSERT INTO ArticleLampSearch VALUES (1, @p0, 1)", lamp);
                 }
 
+                // Photometry 1 is a wide beam, narrower in the C90-C270 plane; photometry 2 is a narrow beam.
+                foreach (int plane in new[] { 0, 90, 180, 270 })
+                {
+                    for (int gamma = 0; gamma <= 180; gamma += 15)
+                    {
+                        double cosine = Math.Max(0, Math.Cos(gamma * Math.PI / 180));
+                        dba.Query("INSERT INTO Photometry VALUES (1, @p0, @p1, @p2), (2, @p0, @p1, @p3)", plane, gamma,
+                                  400 * (plane % 180 == 0 ? cosine : cosine * cosine), 900 * Math.Pow(cosine, 8));
+                    }
+                }
+
                 StandardPdf pdf = new StandardPdf { Translation = Texts() };
                 string articlePdf = Path.Combine(folder, "articles.pdf");
                 pdf.CreatePdf(Articles(), English, dba, articlePdf, ManuInfoFallback.NeutralLanguage);
@@ -85,8 +96,8 @@ namespace Example
                                         + "Opal diffuser for glare-free light.", 0.2, 0.2, 0.12, 1);
             downlight.Picture = new Picture { BinaryContent = Picture(400, 300, Color.SteelBlue) };
             GeometryCombi combi = new GeometryCombi();
-            combi.Geometries.Add(Named(new Equipment(), "LED module 3000 K, 2000 lm"));
-            combi.Geometries.Add(Named(new Equipment(), "LED module 4000 K, 2100 lm"));
+            combi.Geometries.Add(Named(new Equipment { PhotometryFile = new PhotometryFile { ID = 1 } }, "LED module 3000 K, 2000 lm"));
+            combi.Geometries.Add(Named(new Equipment { PhotometryFile = new PhotometryFile { ID = 2 } }, "LED module 4000 K, 2100 lm"));
             downlight.GeometryCombis.Add(combi);
 
             Article batten = Article(2, "Batten luminaire BL 1500 with a diffuser of opal polycarbonate for rooms with high ceilings and corridors",

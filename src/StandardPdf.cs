@@ -791,6 +791,7 @@ namespace PdfStandardDocument
                 return string.Empty;
             }
 
+            _photometricGeometryIds = new List<int>();
             GetPhotometricGeometries(article.GeometryCombis);
 
             if (_photometricGeometryIds != null && _photometricGeometryIds.Count > 1)
@@ -863,8 +864,8 @@ namespace PdfStandardDocument
             _ecrion.AssignPicture("ManufLogo", manuInfo.Logo);
         }
         /// <summary>
-        /// Collects distinct photometry IDs into the shared list; the list is cleared first, so
-        /// each recursive call below empties what was collected before it.
+        /// Collects distinct photometry IDs into the shared list, which AssignNoticeLdc starts anew
+        /// for each article.
         /// </summary>
         private void GetPhotometricGeometries(IEnumerable<GeometryCombi> geometryCombis)
         {
@@ -872,8 +873,6 @@ namespace PdfStandardDocument
             {
                 _photometricGeometryIds = new List<int>();
             }
-
-            _photometricGeometryIds.Clear();
 
             if (geometryCombis == null)
             {

@@ -17,6 +17,7 @@ namespace PdfStandardDocument.Tests
             NoticeDescription = "The description is shortened.",
             NoticeDesignSpecification = "Subject to change.",
             NoticeEquipment = "More lamps are standard equipment.",
+            NoticeLdcPart = "One part of the light distribution.",
             PdfEquipmentSingleHeadline = "Equipment:"
         };
 
@@ -157,6 +158,33 @@ namespace PdfStandardDocument.Tests
                 pdf.CreatePdf(articles, English, sheet.Dba, sheet.PdfPath, ManuInfoFallback.None);
                 Assert.DoesNotContain("Neutral Ltd", sheet.Read());
                 Assert.Contains("Spot", sheet.Read());
+            }
+        }
+
+        [Fact]
+        public void CreatePdf_DrawsTheLightDistributionOfTheFirstPhotometryThatHasRows()
+        {
+            using (Sheet sheet = new Sheet())
+            {
+                foreach (int plane in new[] { 0, 90, 180, 270 })
+                {
+                    sheet.Dba.Query("INSERT INTO Photometry VALUES (1, @p0, 0, 100), (1, @p0, 90, 50)", plane);
+                }
+                Article measured = Article(1, "Measured");
+                measured.GeometryCombis.Add(new GeometryCombi());
+                measured.GeometryCombis[0].Geometries.AddRange(new Geometry[] { new PhotometricGeometry { ID = 1 }, new Equipment { PhotometryFile = new PhotometryFile { ID = 2 } } });
+                Article unmeasured = Article(2, "Unmeasured");
+                unmeasured.GeometryCombis.Add(new GeometryCombi());
+                unmeasured.GeometryCombis[0].Geometries.Add(new PhotometricGeometry { ID = 3 });
+
+                new StandardPdf { Translation = Texts }.CreatePdf(new List<Article> { measured, unmeasured }, English, sheet.Dba, sheet.PdfPath, ManuInfoFallback.None);
+
+                // Each article has a page of its own; pdfimages lists an image's page first and its type third.
+                IEnumerable<string> imagePages = sheet.Read("pdfimages", "-list {0}").Split('\n').Select(line => line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+                                                      .Where(columns => columns.Length > 2 && columns[2] == "image").Select(columns => columns[0]);
+                Assert.Equal(new[] { "1" }, imagePages);
+                Assert.Contains(Texts.NoticeLdcPart, sheet.Read());
+                Assert.Null(Notice(unmeasured, "NoticeLdcDescription"));
             }
         }
 

@@ -2,6 +2,10 @@ namespace EcrionReporter
 {
     using System;
     using System.Collections.Generic;
+    using System.Data;
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+    using System.Drawing.Imaging;
     using System.IO;
     using System.Linq;
     using System.Xml.Linq;
@@ -45,7 +49,7 @@ namespace EcrionReporter
 
         public void AssignPicture(string field, byte[] picture)
         {
-            _data.SetElementValue(field, picture == null ? null : WriteTempFile(picture));
+            _data.SetElementValue(field, picture == null ? null : WriteTempFile(path => File.WriteAllBytes(path, picture)));
         }
 
         public void AssignArticleList(string field, List<Article> articles, int lcid)
@@ -90,7 +94,8 @@ namespace EcrionReporter
                                     new XElement("SizeY", geometry.SizeY),
                                     new XElement("SizeZ", geometry.SizeZ)
                                 },
-                                article.GetEquipments().Select(equipment => new XElement("Equipment", equipment.GetName(lcid))));
+                                article.GetEquipments().Select(equipment => new XElement("Equipment", equipment.GetName(lcid))),
+                                PolarPicture(article));
         }
 
         /// <summary>
@@ -106,7 +111,7 @@ namespace EcrionReporter
 
             if (item.Picture != null)
             {
-                elements.Add(new XElement("Picture", WriteTempFile(item.Picture.BinaryContent)));
+                elements.Add(new XElement("Picture", WriteTempFile(path => File.WriteAllBytes(path, item.Picture.BinaryContent))));
             }
 
             elements.AddRange(item.LangDepInfos.Where(info => info.InformationTypeID == NoticeTypeId)
@@ -115,12 +120,72 @@ namespace EcrionReporter
         }
 
         /// <summary>
-        /// Writes the bytes to a temporary file and returns its file URI for the style sheet.
+        /// The polar light distribution picture of the article's first photometry in its geometry
+        /// combis; null when it has none or the database has no rows for it.
         /// </summary>
-        private string WriteTempFile(byte[] bytes)
+        private XElement PolarPicture(Article article)
+        {
+            int? photometryId = article.GeometryCombis.SelectMany(combi => combi.Geometries)
+                                       .Select(geometry => geometry is PhotometricGeometry ? geometry.ID : (geometry as Equipment)?.PhotometryFile?.ID)
+                                       .FirstOrDefault(id => id != null);
+            if (photometryId == null)
+            {
+                return null;
+            }
+
+            var rows = _dba.Query("SELECT CPlane, Gamma, Intensity FROM Photometry WHERE PhotometryID = @p0 ORDER BY Gamma", photometryId.Value)
+                           .Rows.Cast<DataRow>()
+                           .Select(row => new { Plane = Convert.ToInt32(row[0]), Gamma = Convert.ToDouble(row[1]) * Math.PI / 180, Intensity = Convert.ToDouble(row[2]) })
+                           .ToList();
+            if (rows.Count == 0)
+            {
+                return null;
+            }
+
+            PolarLdcSettings settings = _settings.PolarLdcSettings;
+            float centre = settings.Size / 2f;
+            double scale = (centre - 2) / rows.Max(row => row.Intensity);
+
+            // Gamma 0 points down; the first plane of a curve lies right of the centre, its opposite left.
+            Func<int, int, IEnumerable<PointF>> side = (plane, direction) => rows.Where(row => row.Plane == plane).Select(row => new PointF(
+                centre + direction * (float)(row.Intensity * scale * Math.Sin(row.Gamma)),
+                centre + (float)(row.Intensity * scale * Math.Cos(row.Gamma))));
+
+            using (Bitmap bitmap = new Bitmap(settings.Size, settings.Size))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                graphics.Clear(Color.White);
+                for (int circle = 1; circle <= 4; circle++)
+                {
+                    float radius = (centre - 2) * circle / 4;
+                    graphics.DrawEllipse(Pens.LightGray, centre - radius, centre - radius, 2 * radius, 2 * radius);
+                }
+
+                DrawCurve(graphics, settings.ColorC0C180, side(0, 1).Concat(side(180, -1).Reverse()).ToArray());
+                DrawCurve(graphics, settings.ColorC90C270, side(90, 1).Concat(side(270, -1).Reverse()).ToArray());
+                return new XElement("Ldc", WriteTempFile(path => bitmap.Save(path, ImageFormat.Png)));
+            }
+        }
+
+        private static void DrawCurve(Graphics graphics, Color color, PointF[] points)
+        {
+            if (points.Length > 1)
+            {
+                using (Pen pen = new Pen(color, 2))
+                {
+                    graphics.DrawLines(pen, points);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes a temporary file and returns its file URI for the style sheet.
+        /// </summary>
+        private string WriteTempFile(Action<string> write)
         {
             string path = NewTempFile();
-            File.WriteAllBytes(path, bytes);
+            write(path);
             return new Uri(path).AbsoluteUri;
         }
 

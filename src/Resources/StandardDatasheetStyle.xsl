@@ -67,6 +67,10 @@
               <xsl:if test="SizeX">
                 <fo:block space-before="3mm"><xsl:value-of select="concat(SizeX, ' x ', SizeY, ' x ', SizeZ)"/></fo:block>
               </xsl:if>
+              <xsl:for-each select="Ldc">
+                <fo:block space-before="5mm"><fo:external-graphic src="url('{.}')"/></fo:block>
+                <fo:block font-style="italic"><xsl:value-of select="../NoticeLdcDescription"/></fo:block>
+              </xsl:for-each>
             </fo:table-cell>
           </fo:table-row>
         </fo:table-body>
