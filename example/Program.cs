@@ -47,7 +47,9 @@ namespace Example
                     }
                 }
 
-                StandardPdf pdf = new StandardPdf { Translation = Texts() };
+                // Leaves out the lamps named Fluorescent..., but those of the group Legacy, and lists the
+                // lamps of the group Emergency without their values.
+                StandardPdf pdf = new StandardPdf("^Fluorescent", "OR", null, "Legacy", "Emergency", null) { Translation = Texts() };
                 string articlePdf = Path.Combine(folder, "articles.pdf");
                 pdf.CreatePdf(Articles(), English, dba, articlePdf, ManuInfoFallback.NeutralLanguage);
                 Console.WriteLine(articlePdf);
@@ -104,6 +106,11 @@ namespace Example
                                      string.Join(" ", new string[60]).Replace(" ", "Impact resistant housing of polycarbonate. "),
                                      1.5, 0.08, 0.1, 4);
             batten.Picture = new Picture { BinaryContent = Picture(200, 120, Color.SeaGreen) };
+            GeometryCombi lamps = new GeometryCombi();
+            lamps.GeometryOptionals.Add(Optional("Standard", OptionalLamp("LED tube T8 1500 mm", 24, 3600), OptionalLamp("Fluorescent tube T8 58 W", 58, 5200)));
+            lamps.GeometryOptionals.Add(Optional("Legacy", OptionalLamp("Fluorescent tube T5 49 W", 49, 4300)));
+            lamps.GeometryOptionals.Add(Optional("Emergency", OptionalLamp("Emergency LED module", 3, 150)));
+            batten.GeometryCombis.Add(lamps);
             return new List<Article> { downlight, batten };
         }
 
@@ -129,6 +136,18 @@ namespace Example
                 LampColor = "warm white", LampType = "LED bulb", Power = 8.8, Socket = "E27", Voltage = 230, HalfSpreadDivergence = 150
             };
             return new List<LampGeometry> { tube, bulb };
+        }
+
+        private static GeometryOptional Optional(string group, params LampGeometry[] lamps)
+        {
+            GeometryOptional optional = new GeometryOptional { Name = group };
+            optional.Geometries.AddRange(lamps);
+            return optional;
+        }
+
+        private static LampGeometry OptionalLamp(string name, double power, double flux)
+        {
+            return Named(new LampGeometry { LampData = new LampData { Power = power, Flux = flux } }, name);
         }
 
         private static Article Article(int id, string name, string description, double x, double y, double z, int mountingType)

@@ -5,6 +5,7 @@ namespace PdfStandardDocument.Tests
     using System.Globalization;
     using System.Linq;
     using Dial.Data.OleDatabases;
+    using Dial.Dialux.LuminaireData.LuminaireDataTools.Xml;
     using PdfStandardDocument.Structure;
     using Xunit;
     using static Sheet;
@@ -189,6 +190,37 @@ namespace PdfStandardDocument.Tests
         }
 
         [Fact]
+        public void CreatePdf_ListsTheOptionalLampsThatTheLampIgnoreRulesKeep()
+        {
+            using (Sheet sheet = new Sheet())
+            {
+                Article batten = Article(1, "Batten");
+                batten.GeometryCombis.Add(new GeometryCombi());
+                batten.GeometryCombis[0].GeometryOptionals.AddRange(new[]
+                {
+                    Optional("Standard", "LED tube", 24), Optional("Standard", "Halogen lamp", 40),
+                    Optional("Legacy", "Halogen classic", 60), Optional("Emergency", "Emergency module", 3)
+                });
+                List<Article> articles = new List<Article> { batten };
+
+                new StandardPdf("^Halogen", "OR", null, "Legacy", "Emergency", null) { Translation = Texts }.CreatePdf(articles, English, sheet.Dba, sheet.PdfPath, ManuInfoFallback.None);
+                string text = sheet.Read();
+                Assert.Contains("LED tube: 24 W, 240 lm", text);
+                Assert.DoesNotContain("Halogen lamp", text);
+                Assert.Contains("Halogen classic: 60 W", text);
+                Assert.Contains("Emergency module", text);
+                Assert.DoesNotContain("3 W", text);
+
+                new StandardPdf("^Halogen", "and", "Standard", null, null, null) { Translation = Texts }.CreatePdf(articles, English, sheet.Dba, sheet.PdfPath, ManuInfoFallback.None);
+                text = sheet.Read();
+                Assert.Contains("LED tube", text);
+                Assert.DoesNotContain("Halogen lamp", text);
+                Assert.Contains("Halogen classic", text);
+                Assert.Contains("Emergency module: 3 W", text);
+            }
+        }
+
+        [Fact]
         public void CreatePdf_ReplacesArialWithTheFont()
         {
             using (Sheet sheet = new Sheet())
@@ -205,6 +237,15 @@ namespace PdfStandardDocument.Tests
 
                 Assert.Contains("Courier", sheet.Read("pdffonts", "{0}"));
             }
+        }
+
+        private static GeometryOptional Optional(string group, string lampName, double power)
+        {
+            LampGeometry lamp = new LampGeometry { LampData = new LampData { Power = power, Flux = 10 * power } };
+            lamp.SetName(English, lampName);
+            GeometryOptional optional = new GeometryOptional { Name = group };
+            optional.Geometries.Add(lamp);
+            return optional;
         }
     }
 }

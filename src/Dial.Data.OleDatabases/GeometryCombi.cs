@@ -15,6 +15,11 @@ namespace Dial.Data.OleDatabases
 
     public class GeometryOptional
     {
+        /// <summary>
+        /// The lamp group of the optional geometries.
+        /// </summary>
+        public string Name { get; set; }
+
         public List<Geometry> Geometries { get; } = new List<Geometry>();
     }
 

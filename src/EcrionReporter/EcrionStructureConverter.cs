@@ -8,6 +8,7 @@ namespace EcrionReporter
     using System.Drawing.Imaging;
     using System.IO;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using Dial.Data.OleDatabases;
     using Dial.Dialux.LuminaireData.LuminaireDataTools.Xml;
@@ -95,7 +96,59 @@ namespace EcrionReporter
                                     new XElement("SizeZ", geometry.SizeZ)
                                 },
                                 article.GetEquipments().Select(equipment => new XElement("Equipment", equipment.GetName(lcid))),
-                                PolarPicture(article));
+                                PolarPicture(article),
+                                OptionalLamps(article, lcid));
+        }
+
+        /// <summary>
+        /// The optional lamps of the article's geometry combis that the lamp-ignore rules keep, with
+        /// their power and flux unless their group is in LampIgnoreDataRuleGroups and not in
+        /// LampIgnoreDataRuleExcludeGroups.
+        /// </summary>
+        private IEnumerable<XElement> OptionalLamps(Article article, int lcid)
+        {
+            foreach (GeometryOptional optional in article.GeometryCombis.SelectMany(combi => combi.GeometryOptionals))
+            {
+                foreach (LampGeometry lamp in optional.Geometries.OfType<LampGeometry>().Where(lamp => !IsIgnored(lamp.GetName(lcid), optional.Name)))
+                {
+                    bool withValues = !InGroups(optional.Name, _settings.LampIgnoreDataRuleGroups) || InGroups(optional.Name, _settings.LampIgnoreDataRuleExcludeGroups);
+                    yield return new XElement("Lamp",
+                                              new XElement("Name", lamp.GetName(lcid)),
+                                              withValues ? new[] { new XElement("Power", lamp.LampData.Power), new XElement("Flux", lamp.LampData.Flux) } : null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A lamp of ExludeLampGroupName is kept; any other is left out when its name matches
+        /// IgnoreLampRule and (with the logic AND) or (else) its group is IgnoreLampGroupName.
+        /// </summary>
+        private bool IsIgnored(string name, string group)
+        {
+            if (IsGroup(group, _settings.ExludeLampGroupName))
+            {
+                return false;
+            }
+
+            bool byName = !string.IsNullOrEmpty(_settings.IgnoreLampRule) && Regex.IsMatch(name, _settings.IgnoreLampRule);
+            bool byGroup = IsGroup(group, _settings.IgnoreLampGroupName);
+            return string.Equals(_settings.IgnoreLampRuleLogic, "AND", StringComparison.OrdinalIgnoreCase) ? byName && byGroup : byName || byGroup;
+        }
+
+        /// <summary>
+        /// Whether the group is the one named; an empty name names none.
+        /// </summary>
+        private static bool IsGroup(string group, string name)
+        {
+            return !string.IsNullOrEmpty(name) && group == name;
+        }
+
+        /// <summary>
+        /// Whether the group is one of the comma-separated names.
+        /// </summary>
+        private static bool InGroups(string group, string names)
+        {
+            return names != null && names.Split(',').Any(name => IsGroup(group, name.Trim()));
         }
 
         /// <summary>

@@ -81,6 +81,12 @@
           <fo:block><xsl:value-of select="."/></fo:block>
         </xsl:for-each>
       </xsl:if>
+      <xsl:for-each select="Lamp">
+        <fo:block space-before="1mm">
+          <xsl:value-of select="Name"/>
+          <xsl:if test="Power"><xsl:value-of select="concat(': ', Power, ' W, ', Flux, ' lm')"/></xsl:if>
+        </fo:block>
+      </xsl:for-each>
       <xsl:for-each select="NoticeDescription | NoticeEquipment">
         <fo:block space-before="3mm" font-style="italic"><xsl:value-of select="."/></fo:block>
       </xsl:for-each>
