@@ -64,6 +64,7 @@ namespace Example
         {
             return new Translation
             {
+                Dimension = "Dimensions (m)",
                 NoticeCreatedByDial = "Created from the luminaire database, version ",
                 NoticeDescription = "The description has been shortened.",
                 NoticeDesignSpecification = "Subject to changes in design and specification.",

@@ -182,6 +182,7 @@ namespace PdfStandardDocument
             AssignManufacturerInfo(manuInfos, lcid);
             _ecrion.AssignText("NoticeDesign", Translation.NoticeDesignSpecification);
             _ecrion.AssignText("Date", DateTime.Now.ToString("d", new CultureInfo(lcid)));
+            _ecrion.AssignText("Dimension", Translation.Dimension);
 
             _ecrion.AssignArticleList("ArticleList", articles, lcid);
 

@@ -14,6 +14,7 @@ namespace PdfStandardDocument.Tests
     {
         private static readonly Translation Texts = new Translation
         {
+            Dimension = "Dimensions (m)",
             NoticeCreatedByDial = "Database version ",
             NoticeDescription = "The description is shortened.",
             NoticeDesignSpecification = "Subject to change.",
@@ -44,7 +45,7 @@ namespace PdfStandardDocument.Tests
                 foreach (string expected in new[]
                 {
                     "Lumen Ltd", "1 Lamp Lane", "sales@lumen.example", "www.lumen.example", "Downlight DL 200", "Recessed downlight.",
-                    "0.2 x 0.3 x 0.1", "Spot SP 50", "Adjustable spot.", "Equipment:", "LED module 3000 K", "Subject to change.",
+                    "Dimensions (m) 0.2 x 0.3 x 0.1", "Spot SP 50", "Adjustable spot.", "Equipment:", "LED module 3000 K", "Subject to change.",
                     "Database version 7.1", DateTime.Now.ToString("d", new CultureInfo(English))
                 })
                 {

@@ -65,7 +65,7 @@
             <fo:table-cell>
               <fo:block linefeed-treatment="preserve"><xsl:value-of select="Description"/></fo:block>
               <xsl:if test="SizeX">
-                <fo:block space-before="3mm"><xsl:value-of select="concat(SizeX, ' x ', SizeY, ' x ', SizeZ)"/></fo:block>
+                <fo:block space-before="3mm"><xsl:value-of select="concat(/Data/Dimension, ' ', SizeX, ' x ', SizeY, ' x ', SizeZ)"/></fo:block>
               </xsl:if>
               <xsl:for-each select="Ldc">
                 <fo:block space-before="5mm"><fo:external-graphic src="url('{.}')"/></fo:block>
