@@ -109,12 +109,16 @@ namespace EcrionReporter
         {
             foreach (GeometryOptional optional in article.GeometryCombis.SelectMany(combi => combi.GeometryOptionals))
             {
-                foreach (LampGeometry lamp in optional.Geometries.OfType<LampGeometry>().Where(lamp => !IsIgnored(lamp.GetName(lcid), optional.Name)))
+                bool withValues = !InGroups(optional.Name, _settings.LampIgnoreDataRuleGroups) || InGroups(optional.Name, _settings.LampIgnoreDataRuleExcludeGroups);
+                foreach (LampGeometry lamp in optional.Geometries.OfType<LampGeometry>())
                 {
-                    bool withValues = !InGroups(optional.Name, _settings.LampIgnoreDataRuleGroups) || InGroups(optional.Name, _settings.LampIgnoreDataRuleExcludeGroups);
-                    yield return new XElement("Lamp",
-                                              new XElement("Name", lamp.GetName(lcid)),
-                                              withValues ? new[] { new XElement("Power", lamp.LampData.Power), new XElement("Flux", lamp.LampData.Flux) } : null);
+                    string name = lamp.GetName(lcid);
+                    if (!IsIgnored(name, optional.Name))
+                    {
+                        yield return new XElement("Lamp",
+                                                  new XElement("Name", name),
+                                                  withValues ? new[] { new XElement("Power", lamp.LampData.Power), new XElement("Flux", lamp.LampData.Flux) } : null);
+                    }
                 }
             }
         }
