@@ -43,7 +43,7 @@ namespace PdfStandardDocument
 
         private List<int> _photometricGeometryIds;
 
-        private static List<Article> _articles;
+        private static IEnumerable<DatabaseObject> _articles;
 
         private static string _font;
 
@@ -79,7 +79,7 @@ namespace PdfStandardDocument
         public void CreatePdf(List<Article> articles, int lcid, DBA dba, string fileName, ManuInfoFallback manuInfoFallback)
         {
             // Stored statically so IsUnicode, called from the static SaveXslFileFromResource, can
-            // scan the texts; it stays set after this call, also for a later CreateLampPdf.
+            // scan the texts; CreateLampPdf stores its lamps the same way.
             _articles = articles;
 
             // An LCID of 0 falls back to 2057 so texts, the font choice and the date format always
@@ -132,6 +132,7 @@ namespace PdfStandardDocument
                     {
                         article.Picture.BinaryContent = GetImageByteArrayForPdf(image, image.Width, image.Height);
                     }
+                    image.Dispose();
                 }
 
 
@@ -224,6 +225,8 @@ namespace PdfStandardDocument
                 lcid = 2057;
             }
 
+            _articles = lamps;
+
             DatabaseInfos.Dba = dba;
             DatabaseInfos.LangId = lcid;
 
@@ -262,6 +265,7 @@ namespace PdfStandardDocument
                     {
                         lamp.Picture.BinaryContent = lamp.Picture.BinaryContent;
                     }
+                    image.Dispose();
                 }
 
                 // Converts in place from metres to millimetres, so a lamp passed through this
@@ -368,17 +372,15 @@ namespace PdfStandardDocument
                 }
             }
 
-            // Render errors are swallowed so temporary files are always removed; the caller still
-            // tries to open the output afterwards.
+            // Temporary files are always removed; a render error goes on to the caller.
             try
             {
                 _ecrion.Render();
             }
-            catch (Exception)
+            finally
             {
-                // ignored
+                _ecrion.DeleteTempFiles();
             }
-            _ecrion.DeleteTempFiles();
         }
 
         private EcrionSettings InitEcrionSettings(string path, string pdfFilenName)
@@ -440,8 +442,8 @@ namespace PdfStandardDocument
         }
 
         /// <summary>
-        /// True when any article text in the requested language or in language 0 contains a
-        /// character of category OtherLetter; false when no articles were stored.
+        /// True when any stored article or lamp text in the requested language or in language 0
+        /// contains a character of category OtherLetter; false when nothing was stored.
         /// </summary>
         private static bool IsUnicode(int lcid)
         {
@@ -450,7 +452,7 @@ namespace PdfStandardDocument
                 return false;
             }
 
-            foreach (Article article in _articles)
+            foreach (DatabaseObject article in _articles)
             {
                 foreach (LanguageDependentInformation langDepInfo in article.LangDepInfos)
                 {
@@ -567,6 +569,7 @@ namespace PdfStandardDocument
                 lastC = c;
                 flaecheSpace++;
             }
+            stringFont.Dispose();
 
             // Text after the last break is not added to returnc, so the truncated form keeps only
             // wrapped full lines, while the untruncated branch keeps the original content.
@@ -644,6 +647,7 @@ namespace PdfStandardDocument
                 lastC = c;
                 flaecheSpace++;
             }
+            stringFont.Dispose();
 
             var stilllines = returnc.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
             artAnzelemnt = stilllines.Count;
@@ -714,6 +718,7 @@ namespace PdfStandardDocument
                     }
                 }
             }
+            stringFont.Dispose();
 
             // The name is stored back only when it was cut; the returned value is used as the name
             // notice.
@@ -769,6 +774,7 @@ namespace PdfStandardDocument
                     }
                 }
             }
+            stringFont.Dispose();
 
             if (cuttOfText == true)
             {
