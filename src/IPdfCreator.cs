@@ -15,8 +15,8 @@ namespace PdfStandardDocument
 
         string Font { get; set; }
 
-        void CreatePdf(List<Article> article, int langId, DBA dba, string pdfFilePath, ManuInfoFallback manuInfoFallback);
+        void CreatePdf(List<Article> articles, int langId, DBA dba, string pdfFilePath, ManuInfoFallback manuInfoFallback);
 
-        void CreateLampPdf(List<LampGeometry> article, int langId, DBA dba, string pdfFilePath, ManuInfoFallback manuInfoFallback);
+        void CreateLampPdf(List<LampGeometry> lamps, int langId, DBA dba, string pdfFilePath, ManuInfoFallback manuInfoFallback);
     }
 }

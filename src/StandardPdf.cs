@@ -60,7 +60,7 @@ namespace PdfStandardDocument
 
 
         public StandardPdf(string lampIgnoreRule, string logic, string ignoreGroupName, string excludeGroupName,
-                               string ignoreLampDataRuleGroups, string ignoreLampDataRuleExludeGroups)
+                               string ignoreLampDataRuleGroups, string ignoreLampDataRuleExcludeGroups)
         {
             Translation = new Translation();
             _lampIgnoreRule = lampIgnoreRule;
@@ -68,7 +68,7 @@ namespace PdfStandardDocument
             _lampIgnoreGroupName = ignoreGroupName;
             _lampExcludeGroupName = excludeGroupName;
             _lampIgnoreDataRuleGroups = ignoreLampDataRuleGroups;
-            _lampIgnoreDataRuleExcludeGroups = ignoreLampDataRuleExludeGroups;
+            _lampIgnoreDataRuleExcludeGroups = ignoreLampDataRuleExcludeGroups;
         }
 
         /// <summary>
@@ -383,17 +383,17 @@ namespace PdfStandardDocument
             }
         }
 
-        private EcrionSettings InitEcrionSettings(string path, string pdfFilenName)
+        private EcrionSettings InitEcrionSettings(string path, string pdfFileName)
         {
             return new EcrionSettings
             {
                 StyleSheet = path,
-                OutputFile = pdfFilenName,
+                OutputFile = pdfFileName,
                 PolarLdcSettings = _polarLdcSettings,
                 IgnoreLampRule = _lampIgnoreRule,
                 IgnoreLampRuleLogic = _lampIgnoreRuleLogic,
                 IgnoreLampGroupName = _lampIgnoreGroupName,
-                ExludeLampGroupName = _lampExcludeGroupName,
+                ExcludeLampGroupName = _lampExcludeGroupName,
                 LampIgnoreDataRuleGroups = _lampIgnoreDataRuleGroups,
                 LampIgnoreDataRuleExcludeGroups = _lampIgnoreDataRuleExcludeGroups
             };
@@ -601,9 +601,9 @@ namespace PdfStandardDocument
         /// Same wrapping and truncation as AssignArticleDescription, but with a 200 pixel line
         /// width.
         /// </summary>
-        private string AssignLampDescription(LampGeometry article, int langId)
+        private string AssignLampDescription(LampGeometry lamp, int langId)
         {
-            string content = article.GetDescription(langId);
+            string content = lamp.GetDescription(langId);
             int artAnzelemnt = 0;
             int flaecheSpace = 0;
             string returnc = string.Empty;
@@ -661,12 +661,12 @@ namespace PdfStandardDocument
                 {
                     content = content + s + "\r\n";
                 }
-                article.SetDescription(langId, content + "...");
+                lamp.SetDescription(langId, content + "...");
                 return Translation.NoticeDescription;
             }
             else
             {
-                article.SetDescription(langId, content);
+                lamp.SetDescription(langId, content);
             }
             return string.Empty;
         }

@@ -18,7 +18,7 @@ namespace EcrionReporter
 
         public string IgnoreLampGroupName { get; set; }
 
-        public string ExludeLampGroupName { get; set; }
+        public string ExcludeLampGroupName { get; set; }
 
         public string LampIgnoreDataRuleGroups { get; set; }
 

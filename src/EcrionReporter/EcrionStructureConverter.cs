@@ -124,12 +124,12 @@ namespace EcrionReporter
         }
 
         /// <summary>
-        /// A lamp of ExludeLampGroupName is kept; any other is left out when its name matches
+        /// A lamp of ExcludeLampGroupName is kept; any other is left out when its name matches
         /// IgnoreLampRule and (with the logic AND) or (else) its group is IgnoreLampGroupName.
         /// </summary>
         private bool IsIgnored(string name, string group)
         {
-            if (IsGroup(group, _settings.ExludeLampGroupName))
+            if (IsGroup(group, _settings.ExcludeLampGroupName))
             {
                 return false;
             }
