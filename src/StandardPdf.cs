@@ -522,9 +522,9 @@ namespace PdfStandardDocument
         private string AssignArticleDescription(Article article, int langId)
         {
             string content = article.GetDescription(langId);
-            int artAnzelemnt = 0;
-            int flaecheSpace = 0;
-            string returnc = string.Empty;
+            int lineCount = 0;
+            int charCount = 0;
+            string wrappedText = string.Empty;
             System.Drawing.Font stringFont = new System.Drawing.Font("arial", 8, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
             string currentText = string.Empty;
             string lineText = string.Empty;
@@ -536,7 +536,7 @@ namespace PdfStandardDocument
                 // word break.
                 if (lastC == '\r' && c == '\n')
                 {
-                    returnc = returnc + lineText + currentText + "\r\n";
+                    wrappedText = wrappedText + lineText + currentText + "\r\n";
                     lineText = string.Empty;
                     currentText = string.Empty;
                 }
@@ -555,7 +555,7 @@ namespace PdfStandardDocument
                         int width = TextRenderer.MeasureText(lineText + currentText, stringFont).Width;
                         if (width > 160)
                         {
-                            returnc = returnc + lineText + "\r\n";
+                            wrappedText = wrappedText + lineText + "\r\n";
                             lineText = currentText;
                         }
                         else
@@ -567,22 +567,22 @@ namespace PdfStandardDocument
                     }
                 }
                 lastC = c;
-                flaecheSpace++;
+                charCount++;
             }
             stringFont.Dispose();
 
-            // Text after the last break is not added to returnc, so the truncated form keeps only
-            // wrapped full lines, while the untruncated branch keeps the original content.
-            var stilllines = returnc.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
-            artAnzelemnt = stilllines.Count;
+            // Text after the last break is not added to wrappedText, so the truncated form keeps
+            // only wrapped full lines, while the untruncated branch keeps the original content.
+            var lines = wrappedText.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
+            lineCount = lines.Count;
             // The 840 count includes every character, line breaks too, so a long text on few lines
             // is also cut.
-            if (flaecheSpace > 840 || artAnzelemnt > 28)
+            if (charCount > 840 || lineCount > 28)
             {
-                artAnzelemnt = Math.Min(artAnzelemnt, 28);
-                stilllines.RemoveRange(artAnzelemnt, (stilllines.Count - artAnzelemnt));
+                lineCount = Math.Min(lineCount, 28);
+                lines.RemoveRange(lineCount, (lines.Count - lineCount));
                 content = string.Empty;
-                foreach (string s in stilllines)
+                foreach (string s in lines)
                 {
                     content = content + s + "\r\n";
                 }
@@ -604,9 +604,9 @@ namespace PdfStandardDocument
         private string AssignLampDescription(LampGeometry lamp, int langId)
         {
             string content = lamp.GetDescription(langId);
-            int artAnzelemnt = 0;
-            int flaecheSpace = 0;
-            string returnc = string.Empty;
+            int lineCount = 0;
+            int charCount = 0;
+            string wrappedText = string.Empty;
             System.Drawing.Font stringFont = new System.Drawing.Font("arial", 8, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
             string currentText = string.Empty;
             string lineText = string.Empty;
@@ -616,7 +616,7 @@ namespace PdfStandardDocument
             {
                 if (lastC == '\r' && c == '\n')
                 {
-                    returnc = returnc + lineText + currentText + "\r\n";
+                    wrappedText = wrappedText + lineText + currentText + "\r\n";
                     lineText = string.Empty;
                     currentText = string.Empty;
                 }
@@ -633,7 +633,7 @@ namespace PdfStandardDocument
                         int width = TextRenderer.MeasureText(lineText + currentText, stringFont).Width;
                         if (width > 200)
                         {
-                            returnc = returnc + lineText + "\r\n";
+                            wrappedText = wrappedText + lineText + "\r\n";
                             lineText = currentText;
                         }
                         else
@@ -645,19 +645,19 @@ namespace PdfStandardDocument
                     }
                 }
                 lastC = c;
-                flaecheSpace++;
+                charCount++;
             }
             stringFont.Dispose();
 
-            var stilllines = returnc.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
-            artAnzelemnt = stilllines.Count;
-            if (flaecheSpace > 840 || artAnzelemnt > 28)
+            var lines = wrappedText.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
+            lineCount = lines.Count;
+            if (charCount > 840 || lineCount > 28)
             {
 
-                artAnzelemnt = Math.Min(artAnzelemnt, 28);
-                stilllines.RemoveRange(artAnzelemnt, (stilllines.Count - artAnzelemnt));
+                lineCount = Math.Min(lineCount, 28);
+                lines.RemoveRange(lineCount, (lines.Count - lineCount));
                 content = string.Empty;
-                foreach (string s in stilllines)
+                foreach (string s in lines)
                 {
                     content = content + s + "\r\n";
                 }
