@@ -679,38 +679,38 @@ namespace PdfStandardDocument
         {
             string name = article.GetName(langId);
             int fitWidth = 0;
-            int Width = 500;
-            int line = 2;
-            int space = 1;
+            int maxWidth = 500;
+            int maxLines = 2;
+            int lineNumber = 1;
             int lineIndex = 0;
-            bool cuttOfText = false;
+            bool cutOff = false;
             System.Drawing.Font stringFont = new System.Drawing.Font("arial", 25, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
             string[] splitText = name.Split(new char[] { ' ' });
 
-            // space counts lines started; on the second overflow the name is cut before word x and
-            // x is set to the count to end the loop.
+            // On the second overflow the name is cut before word x and x is set to the count to end
+            // the loop.
             for (int x = 0; x < splitText.Count(); x++)
             {
                 fitWidth += TextRenderer.MeasureText(splitText[x], stringFont).Width;
 
-                if (fitWidth < Width)
+                if (fitWidth < maxWidth)
                 {
                     fitWidth += TextRenderer.MeasureText(" ", stringFont).Width;
                 }
                 else
                 {
-                    space++;
-                    if (space == line)
+                    lineNumber++;
+                    if (lineNumber == maxLines)
                     {
-                        Width -= TextRenderer.MeasureText("...", stringFont).Width;
+                        maxWidth -= TextRenderer.MeasureText("...", stringFont).Width;
                         fitWidth = 0;
                     }
-                    else if (space > line)
+                    else if (lineNumber > maxLines)
                     {
                         lineIndex = x;
                         x = splitText.Count();
-                        cuttOfText = true;
+                        cutOff = true;
                     }
                     else
                     {
@@ -722,7 +722,7 @@ namespace PdfStandardDocument
 
             // The name is stored back only when it was cut; the returned value is used as the name
             // notice.
-            if (cuttOfText == true)
+            if (cutOff)
             {
                 Array.Resize(ref splitText, lineIndex);
                 name = string.Join(" ", splitText);
@@ -737,11 +737,11 @@ namespace PdfStandardDocument
         {
             string name = lamp.GetName(langId);
             int fitWidth = 0;
-            int Width = 500;
-            int line = 2;
-            int space = 1;
+            int maxWidth = 500;
+            int maxLines = 2;
+            int lineNumber = 1;
             int lineIndex = 0;
-            bool cuttOfText = false;
+            bool cutOff = false;
             System.Drawing.Font stringFont = new System.Drawing.Font("arial", 25, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
             string[] splitText = name.Split(new char[] { ' ' });
@@ -750,23 +750,23 @@ namespace PdfStandardDocument
             {
                 fitWidth += TextRenderer.MeasureText(splitText[x], stringFont).Width;
 
-                if (fitWidth < Width)
+                if (fitWidth < maxWidth)
                 {
                     fitWidth += TextRenderer.MeasureText(" ", stringFont).Width;
                 }
                 else
                 {
-                    space++;
-                    if (space == line)
+                    lineNumber++;
+                    if (lineNumber == maxLines)
                     {
-                        Width -= TextRenderer.MeasureText("...", stringFont).Width;
+                        maxWidth -= TextRenderer.MeasureText("...", stringFont).Width;
                         fitWidth = 0;
                     }
-                    else if (space > line)
+                    else if (lineNumber > maxLines)
                     {
                         lineIndex = x;
                         x = splitText.Count();
-                        cuttOfText = true;
+                        cutOff = true;
                     }
                     else
                     {
@@ -776,7 +776,7 @@ namespace PdfStandardDocument
             }
             stringFont.Dispose();
 
-            if (cuttOfText == true)
+            if (cutOff)
             {
                 Array.Resize(ref splitText, lineIndex);
                 name = string.Join(" ", splitText);
