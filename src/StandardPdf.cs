@@ -491,7 +491,7 @@ namespace PdfStandardDocument
                 LanguageDependentInformation description = new LanguageDependentInformation();
 
                 description.DialDefined = 0;
-                description.InformationTypeID = 36;
+                description.InformationTypeID = EcrionStructureConverter.NoticeTypeId;
                 description.TypeName = type;
                 description.Content = content;
 
@@ -506,7 +506,7 @@ namespace PdfStandardDocument
                 LanguageDependentInformation description = new LanguageDependentInformation();
 
                 description.DialDefined = 0;
-                description.InformationTypeID = 36;
+                description.InformationTypeID = EcrionStructureConverter.NoticeTypeId;
                 description.TypeName = type;
                 description.Content = content;
 

@@ -24,7 +24,7 @@ namespace EcrionReporter
         /// <summary>
         /// The InformationTypeID of the notices that StandardPdf adds to an article or a lamp.
         /// </summary>
-        private const int NoticeTypeId = 36;
+        public const int NoticeTypeId = 36;
 
         private readonly EcrionSettings _settings;
 
