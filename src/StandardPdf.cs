@@ -146,11 +146,11 @@ namespace PdfStandardDocument
 
                     if (material != null)
                     {
-                        double height = material.SizeX;
+                        double sizeX = material.SizeX;
 
                         material.SizeX = material.SizeY;
                         material.SizeY = material.SizeZ;
-                        material.SizeZ = height;
+                        material.SizeZ = sizeX;
                     }
                 }
 
@@ -260,10 +260,6 @@ namespace PdfStandardDocument
                     if (image.Width > maxsize || image.Height > maxsize)
                     {
                         lamp.Picture.BinaryContent = GetImageByteArrayForPdf(image, maxsize, maxsize);
-                    }
-                    else
-                    {
-                        lamp.Picture.BinaryContent = lamp.Picture.BinaryContent;
                     }
                     image.Dispose();
                 }
@@ -894,7 +890,7 @@ namespace PdfStandardDocument
                     // counted.
                     if (object.Equals(geometry.GetType(), typeof(PhotometricGeometry)))
                     {
-                        PhotometricGeometry photoGeometry = (geometry) as PhotometricGeometry;
+                        PhotometricGeometry photoGeometry = geometry as PhotometricGeometry;
 
                         if (photoGeometry != null && !_photometricGeometryIds.Contains(photoGeometry.ID))
                         {
